@@ -86,13 +86,15 @@ public class Follow : MonoBehaviour {
     /// leaves speed and offset at their last values.
     /// </summary>
     IEnumerator ChangeModifier() {
+        // Waits for the kicked ball to rise above its starting height, so the loop below starts
+        // and reads the height that this shot stored.
+        while (verticalDistance <= 0) yield return null;
+
 		maxHeight = Singleton<Stats>.Instance.MaxHeight;
 		
 		// Keeps the division below from being by zero before any shot has stored a height.
 		if(maxHeight == 0) maxHeight = 1;
 
-        // This check runs once, before anything has moved, so if verticalDistance is still zero or
-        // below at that moment the loop never starts.
         while (verticalDistance <= maxHeight && verticalDistance > 0) {
 
             // Example: with speedLimits (2, 8) and the ball halfway to maxHeight, the speed is 5.

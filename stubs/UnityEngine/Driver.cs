@@ -14,6 +14,11 @@ namespace UnityEngine
     public static class Driver
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
+
+        /// <summary>
+        /// The scene's objects, in the order made.
+        /// </summary>
+        public static IReadOnlyList<GameObject> Objects => objects;
         static float fixedTime;
         internal static bool loading;
 
