@@ -102,7 +102,7 @@ public class Game
         Vector2 start = new Vector2(540, 960);
         for (int i = 0; i <= 5; i++)
         {
-            Driver.Mouse(true, start + Vector2.up * 0 + new Vector2(direction * 60 * i, 0));
+            Driver.Mouse(true, start + new Vector2(direction * 60 * i, 0));
             Driver.Frame();
         }
         Driver.Mouse(false, start + new Vector2(direction * 300, 0));

@@ -47,7 +47,7 @@ public abstract class GameTest
     /// <summary>
     /// The meter's value now: its curve ping-pongs over one second of game time.
     /// </summary>
-    protected static float MeterValue => Mathf.PingPong(Time.time, 1);
+    protected static float MeterValue => 1 - System.Math.Abs(Time.time % 2 - 1);
 
     /// <summary>
     /// Waits for the meter to reach the range, then kicks.

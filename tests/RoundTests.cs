@@ -59,7 +59,7 @@ public class RoundTests : GameTest
         Do("wait 1.5");
         for (int i = 0; i < 3; i++)
         {
-            float expected = Mathf.Repeat(Mathf.Lerp(-60, 60, (float)Get(Find<InputController>("InputController"), "inputMagnitude")), 360);
+            float expected = (Mathf.Lerp(-60, 60, (float)Get(Find<InputController>("InputController"), "inputMagnitude")) + 360) % 360;
             Assert.Equal(expected, needle.localEulerAngles.z, 2);
             Do("wait 0.2");
         }

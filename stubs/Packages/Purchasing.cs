@@ -10,8 +10,7 @@ namespace UnityEngine.Purchasing
 
     public sealed class Product
     {
-        public string id { get; }
-        internal Product(string id) { this.id = id; }
+        internal Product() { }
     }
 
     public class IAPButton : MonoBehaviour
@@ -25,7 +24,7 @@ namespace UnityEngine.Purchasing
         void Purchase()
         {
             Driver.Record("purchase " + productId + " declined: unpaid");
-            onPurchaseFailed.Invoke(new Product(productId), PurchaseFailureReason.PaymentDeclined);
+            onPurchaseFailed.Invoke(new Product(), PurchaseFailureReason.PaymentDeclined);
         }
     }
 }

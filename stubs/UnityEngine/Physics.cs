@@ -34,15 +34,13 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool isTrigger { get; set; }
-        public bool enabled { get; set; } = true;
         public abstract Bounds bounds { get; }
         internal Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-        internal bool live => enabled && !destroyed && gameObject.activeInHierarchy;
+        internal bool live => !destroyed && gameObject.activeInHierarchy;
     }
 
     public sealed class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
         public override Bounds bounds
@@ -50,15 +48,17 @@ namespace UnityEngine
             get
             {
                 Vector3 s = Vector3.Scale(transform.lossyScale, size);
-                return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
             }
         }
     }
 
     public sealed class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
+        /// <summary>
+        /// Unity's default sphere: radius 0.5 around the object's position.
+        /// </summary>
+        const float radius = 0.5f;
 
         public override Bounds bounds
         {
@@ -66,7 +66,7 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 float d = 2 * radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
+                return new Bounds(transform.position, new Vector3(d, d, d));
             }
         }
     }
