@@ -112,8 +112,9 @@ public class Game
     static string Plain(string text) => Regex.Replace(text, "<[^>]+>", "");
 
     /// <summary>
-    /// The active panels, every shown text with its object's name, and the shown buttons, marked
-    /// (x) when not interactable.
+    /// The active panels, every shown text with its object's name, the shown buttons, marked (x)
+    /// when not interactable and with their icon, the beating badges, and the time scale when the
+    /// game is slowed or paused.
     /// </summary>
     public string Screen()
     {
@@ -123,7 +124,10 @@ public class Game
             .Where(t => Shown<Text>(t).Any(x => x.text != "") || Shown<Button>(t).Any()).Select(t => t.name)));
         foreach (Text text in Shown<Text>().Where(t => t.text != ""))
             screen.AppendLine("  " + text.name + ": " + Plain(text.text));
-        screen.AppendLine("buttons: " + string.Join(", ", Shown<Button>().Select(b => b.name + (Interactable(b) ? "" : " (x)"))));
+        screen.AppendLine("buttons: " + string.Join(", ", Shown<Button>().Select(b => b.name + (Interactable(b) ? "" : " (x)")
+            + (b.GetComponent<Image>()?.sprite is Sprite icon ? " [" + icon.name + "]" : ""))));
+        if (Shown<NotificationBadge>().Any()) screen.AppendLine("badges: " + string.Join(", ", Shown<NotificationBadge>().Select(b => b.name)));
+        if (Time.timeScale != 1) screen.AppendLine("time scale: " + Time.timeScale.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
         return screen.ToString();
     }
 }
