@@ -36,8 +36,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object =>
             (T)(Object)Driver.Clone((GameObject)(Object)original);
 
-        public static void Destroy(Object obj) => DestroyImmediate(obj);
-
         public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;

@@ -93,7 +93,7 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider, Collider)> triggers = new HashSet<(Collider, Collider)>();
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
         static void Message(Collider c, string message, object argument)
         {
