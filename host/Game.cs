@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The player's side of the engine: loads the scene, takes one command a line (click NAME,
-/// swipe left|right, key A, wait SECONDS) and shows the screen after each.
+/// swipe left|right, key A, wait SECONDS, restart) and shows the screen after each.
 /// </summary>
 public class Game
 {
@@ -16,12 +16,19 @@ public class Game
     /// Loads the scene; with keepPrefs the saved PlayerPrefs of an earlier start stay, as on a
     /// restart of the app, otherwise it starts as a new install.
     /// </summary>
-    public Game(bool keepPrefs = false)
+    public Game(bool keepPrefs = false) => Open(keepPrefs);
+
+    static void Open(bool keepPrefs)
     {
         Driver.Unload(keepPrefs);
         Driver.Load(Scene.Build);
         Driver.Frame();
     }
+
+    /// <summary>
+    /// Whether the game has called Application.Quit since it was opened.
+    /// </summary>
+    public static bool Quit => Driver.Log.Contains("Quit");
 
     public static T Find<T>(string name) where T : Component =>
         Driver.Objects.Where(g => g.name == name).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
@@ -88,8 +95,11 @@ public class Game
             case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
                 Driver.Run(seconds);
                 break;
+            case "restart":
+                Open(true);
+                break;
             default:
-                return "commands: click NAME, swipe left|right, key A, wait SECONDS\n";
+                return "commands: click NAME, swipe left|right, key A, wait SECONDS, restart\n";
         }
         return Screen();
     }
@@ -113,8 +123,8 @@ public class Game
 
     /// <summary>
     /// The active panels, every shown text with its object's name, the shown buttons, marked (x)
-    /// when not interactable and with their icon, the beating badges, and the time scale when the
-    /// game is slowed or paused.
+    /// when not interactable and with their icon, the beating badges, the time scale when the
+    /// game is slowed or paused, and the world.
     /// </summary>
     public string Screen()
     {
@@ -128,6 +138,30 @@ public class Game
             + (b.GetComponent<Image>()?.sprite is Sprite icon ? " [" + icon.name + "]" : ""))));
         if (Shown<NotificationBadge>().Any()) screen.AppendLine("badges: " + string.Join(", ", Shown<NotificationBadge>().Select(b => b.name)));
         if (Time.timeScale != 1) screen.AppendLine("time scale: " + Time.timeScale.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+        screen.AppendLine("world: " + World());
         return screen.ToString();
+    }
+
+    static string Position(Transform t) => FormattableString.Invariant($"({t.position.x:0.0}, {t.position.y:0.0}, {t.position.z:0.0})");
+
+    /// <summary>
+    /// The needle's angle while the meter is shown, where the shown ball and the main camera
+    /// stand, and the shown shoes, the Body's material and the shown ball by name.
+    /// </summary>
+    static string World()
+    {
+        List<string> world = new List<string>();
+        Transform needle = Find<Transform>("Needle");
+        if (Visible(needle.gameObject))
+        {
+            float angle = needle.localEulerAngles.z;
+            world.Add("needle " + (int)Math.Round(angle > 180 ? angle - 360 : angle) + "\u00b0");
+        }
+        Ball ball = Shown<Ball>().First();
+        world.Add("ball " + Position(ball.transform));
+        world.Add("camera " + Position(Camera.main.transform));
+        world.Add("wearing " + string.Join("/", Shown<ShoePair>().Select(s => s.name)) + ", "
+            + Find<SkinnedMeshRenderer>("Body").material?.name + ", " + ball.name);
+        return string.Join(", ", world);
     }
 }

@@ -10,7 +10,7 @@ public static class Program
         Game game = new Game();
         Console.Write(game.Screen());
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Game.Quit && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "") continue;
             Console.WriteLine("> " + line);
