@@ -92,9 +92,9 @@ public class AnimatedItem : MonoBehaviour
                 Vector3 angles = new Vector3(wing.rotation.eulerAngles.y, 0, rotateTo);
                 wing.rotation = Quaternion.Slerp(wing.rotation, Quaternion.Euler(angles), ratio);
                 wing.localScale = Vector3.Lerp(wing.localScale, Vector3.one * scaleTo, ratio);
-                if (scaleRoot)
-                    transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one * ((!flipped) ? rootScaleLimits.x : rootScaleLimits.y), ratio);
             }
+            if (scaleRoot)
+                transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one * ((!flipped) ? rootScaleLimits.x : rootScaleLimits.y), ratio);
             // Doubling the ratio lets the blur finish in the first half of the animation.
             blur.SetFloat("_Size", Mathf.Lerp(blurTo.x, blurTo.y, ratio * 2));
             yield return null;
@@ -107,6 +107,7 @@ public class AnimatedItem : MonoBehaviour
         flipped = true;
         blockingLayer.blocksRaycasts = false;
         blockingLayer.interactable = false;
+        cancelButton.onClick.RemoveListener(OnButtonTap);
         if(wings.Length > 0)
         {
             foreach (Transform wing in wings)

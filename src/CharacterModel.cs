@@ -82,7 +82,7 @@ public class CharacterModel : MonoBehaviour
         float elapsed = 0f;
         yield return new WaitForSeconds(0.7f);
 
-        // When the loop ends, timeScale stays at 0.5. Only OnKick sets it back to 1.
+        // When the loop ends, timeScale stays at 0.5. Only OnKick or Home sets it back to 1.
         while (elapsed <= limit)
         {
             elapsed += Time.unscaledDeltaTime;
@@ -93,7 +93,9 @@ public class CharacterModel : MonoBehaviour
     // ================================================== GAME EVENT HANDLERS ================================================== //
     private void OnHomeButtonPressed(float ratio)
     {
+        // Cancels any slow-motion still running and restores normal speed, as OnKick does.
         StopAllCoroutines();
+        Time.timeScale = 1f;
         animator.SetBool("Kick", false);
     }
 

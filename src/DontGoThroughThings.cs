@@ -81,6 +81,9 @@ public class DontGoThroughThings : MonoBehaviour {
                 // A trigger hit requires a Trigger component on this object to forward to.
                 if (hitInfo.collider.isTrigger)
                     trigger.OnTriggerEnter(hitInfo.collider);
+                // A wall stops the body just short of the hit point, by the skin-reduced extent.
+                else
+                    myRigidbody.position = hitInfo.point - (movementThisStep / movementMagnitude) * partialExtent;
             }
         }
 

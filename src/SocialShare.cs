@@ -44,7 +44,8 @@ public class SocialShare : Singleton<SocialShare>
         Texture2D texture = new Texture2D(73, 73);
         texture.LoadImage(bytes);
 
-        // Assign the screenshot to Raw Image to view it contraintly.
+        // Assign the screenshot to Raw Image to view it contraintly, destroying the one it replaces.
+        Destroy(renderImage.texture);
         renderImage.texture = texture;
         
         // Stop the Animation.
@@ -91,6 +92,7 @@ public class SocialShare : Singleton<SocialShare>
     public void ClearImage()
     {
         StopAllCoroutines();
+        Destroy(renderImage.texture);
         renderImage.texture = null;
         waitText.text = string.Empty;
     }

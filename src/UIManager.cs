@@ -441,9 +441,8 @@ public class UIManager : MonoBehaviour
         // When no ad can be shown, isFree stays false and nothing else happens.
         if (AdManager.Instance.RewardedAvailable)
         {
-            isFree = true;
             // Once the ad finishes, the upgrade goes through for free on the current upgradeType.
-            AdManager.Instance.ShowRewardedVideoAd(TryUpgrade);
+            AdManager.Instance.ShowRewardedVideoAd(() => { isFree = true; TryUpgrade(); });
         }
     }
     /// <summary>
@@ -508,6 +507,10 @@ public class UIManager : MonoBehaviour
         {
             Stats.Instance.OnMaxDistanceCovered -= ShowNewBestVFX;
             Stats.Instance.OnObjectiveCompleted -= ResetTheCounter;
+        }
+        if (InputController.Instance)
+        {
+            InputController.Instance.OnShoot -= ShowSwipeTutorial;
         }
     }
     #endregion

@@ -62,7 +62,7 @@ public class UpgradeSystem : Singleton<UpgradeSystem>
     /// <param name="type"></param>
     /// <returns></returns>
     public int GetPrice(UpgrageTypes type) => 
-        PlayerPrefs.GetInt(type.ToString() + "-Price");
+        GetUpgradeable(type).Price;
     /// <summary>
     /// gets the upgradeable
     /// </summary>

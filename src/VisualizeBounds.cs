@@ -24,7 +24,9 @@ public class VisualizeBounds : MonoBehaviour {
             mesh = rend.sharedMesh;
         }
        
-        // Blue shows the mesh's own bounds, white the renderer's local bounds.
+        // Blue shows the mesh's own bounds, white the renderer's local bounds, both placed by this
+        // object's transform.
+        Gizmos.matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
         Gizmos.color = Color.blue;
         Gizmos.DrawWireCube(mesh.bounds.center, mesh.bounds.size);
         Gizmos.color = Color.white;

@@ -49,7 +49,13 @@ public class MenuTests : GameTest
         Assert.True(Shown("OfferText"));
         UpgrageTypes type = new[] { UpgrageTypes.Bounciness, UpgrageTypes.Strength, UpgrageTypes.Friction }.Single(t => offer.Contains("free " + t + " upgrade"));
         float before = Find<UpgradeSystem>("UpgradeSystem").GetUpgradeable(type).Value;
-        Do("click VideoUpgrade", "wait 0.6");
+        Driver.AdsWatched = false;
+        Do("click VideoUpgrade", "wait 0.6", "click Home", "wait 2.5", "click Upgrade");
+        Assert.Equal(before, Find<UpgradeSystem>("UpgradeSystem").GetUpgradeable(type).Value);
+
+        Driver.AdsWatched = true;
+        Find<EasyAnimate>("FreeUpgradeOffer").Animate();
+        Do("wait 0.6", "click VideoUpgrade", "wait 0.6");
         Assert.Equal(before + 10, Find<UpgradeSystem>("UpgradeSystem").GetUpgradeable(type).Value);
         Assert.Equal(0, Coins);
         Assert.False(Shown("OfferText"));

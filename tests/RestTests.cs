@@ -90,6 +90,14 @@ public class RestTests : GameTest
         Assert.Contains("BlockingLayer (x)", game.Screen());
         Do("click Settings", "wait 0.6", "click Settings", "wait 0.6");
         Assert.Equal(1f, Time.timeScale);
+
+        GameObject item = Find<Transform>("SettingsItem").gameObject;
+        Do("click Settings");
+        item.SetActive(false);
+        item.SetActive(true);
+        Do("click Settings", "wait 0.6", "click BlockingLayer", "wait 0.6");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(new Vector3(400, 800, 0), item.transform.localPosition);
     }
 
     [Fact]

@@ -106,7 +106,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void AFastBallStillHitsAThinTriggerThroughDontGoThroughThings()
+    public void AFastBallStillHitsAThinTriggerAndStopsShortOfAWallThroughDontGoThroughThings()
     {
         Do("wait 0.1");
         MapManager map = Find<MapManager>("Map");
@@ -123,6 +123,16 @@ public class RuleTests : GameTest
             Ball.isKinematic = true;
             Assert.Equal(helped, chunk.transform.position.z > triggerZ);
         }
+
+        Chunk first = map.Plains.Concat(map.Countries).OrderBy(c => c.transform.position.z).First();
+        first.ToggleBackBoundry(true);
+        float wallZ = first.transform.GetChild(3).position.z;
+        Ball.transform.position = new Vector3(0, 1, wallZ + 3);
+        Find<DontGoThroughThings>("Ball0").Toggle(true);
+        Ball.transform.position = new Vector3(0, 1, wallZ - 3);
+        Driver.Frame();
+        Driver.Frame();
+        Assert.Equal(wallZ + 0.05f + 0.45f, Ball.transform.position.z, 3);
     }
 
     [Fact]

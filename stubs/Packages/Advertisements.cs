@@ -1,9 +1,9 @@
 // Stand-in for the Unity Ads package (UnityEngine.Advertisements): ads are ready once the service
 // is initialised, unless a test makes none ready (Driver.AdsReady), and each ad shown is watched
-// to the end.
+// to the end unless a test has it skipped (Driver.AdsWatched).
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Finished }
+    public enum ShowResult { Failed, Skipped, Finished }
 
     public class ShowOptions
     {
@@ -24,7 +24,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            ShowResult result = IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed;
+            ShowResult result = !IsReady(placementId) ? ShowResult.Failed : Driver.AdsWatched ? ShowResult.Finished : ShowResult.Skipped;
             Driver.Record("ad " + placementId + ": " + result);
             showOptions?.resultCallback?.Invoke(result);
         }

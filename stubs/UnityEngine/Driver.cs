@@ -42,6 +42,11 @@ namespace UnityEngine
         /// </summary>
         public static bool AdsReady = true;
 
+        /// <summary>
+        /// Whether the player watches an ad to its end rather than skipping it; by default.
+        /// </summary>
+        public static bool AdsWatched = true;
+
         internal static void Record(string line)
         {
             Log.Add(line);
@@ -69,6 +74,7 @@ namespace UnityEngine
             Errors.Clear();
             Online = true;
             AdsReady = true;
+            AdsWatched = true;
             UnityEngine.Advertisements.Advertisement.initialized = false;
             Social.scores.Clear();
             fixedTime = 0;

@@ -36,6 +36,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object =>
             (T)(Object)Driver.Clone((GameObject)(Object)original);
 
+        public static void Destroy(Object obj) => DestroyImmediate(obj);
+
         public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
@@ -69,7 +71,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public string tag { get; set; } = "Untagged";
-        internal int layer { get; set; }
+        public int layer { get; set; }
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string tag) => this.tag == tag;

@@ -79,6 +79,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
     }
 
     public struct LayerMask
@@ -171,6 +172,7 @@ namespace UnityEngine
                 {
                     nearest = distance;
                     hitInfo.collider = c;
+                    hitInfo.point = origin + direction.normalized * distance;
                 }
             }
             return hitInfo.collider != null;

@@ -75,7 +75,7 @@ namespace UnityEngine
         /// <summary>
         /// The world scale, as a product of the local scales (rotation left aside).
         /// </summary>
-        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

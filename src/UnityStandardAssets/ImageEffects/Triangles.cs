@@ -56,6 +56,7 @@ namespace UnityStandardAssets.ImageEffects
             int numQuads = totalWidth * totalHeight;
             int maxTris = numQuads;
 
+            Cleanup();
             currentTris = maxTris;
 
             int numMeshes = Mathf.CeilToInt (1.0f*maxTris / (1.0f*maxQuadsPerVBO));
