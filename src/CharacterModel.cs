@@ -57,7 +57,7 @@ public class CharacterModel : MonoBehaviour
         StopAllCoroutines();
         Time.timeScale = 1f;
 
-        Singleton<Player>.Instance.AddForce();
+        Player.Instance.AddForce();
         animator.SetBool("Kick", false);
     }
 
@@ -102,9 +102,9 @@ public class CharacterModel : MonoBehaviour
     // ================================================== EVENT REGISTRATIONS ================================================== //
     private void OnEnable()
     {
-        Singleton<InputController>.Instance.OnShoot += Kick;
-        Singleton<Shop>.Instance.OnItemSelected += ChangeCosmetics;
-        Singleton<GameManager>.Instance.HomeButtonPressed += OnHomeButtonPressed;
+        InputController.Instance.OnShoot += Kick;
+        Shop.Instance.OnItemSelected += ChangeCosmetics;
+        GameManager.Instance.HomeButtonPressed += OnHomeButtonPressed;
     }
 
     /// <summary>
@@ -113,19 +113,19 @@ public class CharacterModel : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        if (Singleton<Shop>.Instance)
+        if (Shop.Instance)
         {
-            Singleton<Shop>.Instance.OnItemSelected -= ChangeCosmetics;
+            Shop.Instance.OnItemSelected -= ChangeCosmetics;
         }
 
-        if (Singleton<InputController>.Instance)
+        if (InputController.Instance)
         {
-            Singleton<InputController>.Instance.OnShoot -= Kick;
+            InputController.Instance.OnShoot -= Kick;
         }
 
-        if (Singleton<GameManager>.Instance)
+        if (GameManager.Instance)
         {
-            Singleton<GameManager>.Instance.HomeButtonPressed -= OnHomeButtonPressed;
+            GameManager.Instance.HomeButtonPressed -= OnHomeButtonPressed;
         }
     }
 }

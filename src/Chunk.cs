@@ -21,7 +21,7 @@ public class Chunk : MonoBehaviour
     {
         // Hides the boundary before MapManager moves this chunk for reuse.
         ToggleBackBoundry(false);
-        Singleton<MapManager>.Instance.RepositionChunk(this);
+        MapManager.Instance.RepositionChunk(this);
     }
 
     public void ToggleBackBoundry(bool state)

@@ -92,7 +92,7 @@ public class DontGoThroughThings : MonoBehaviour {
     }
 
     void OnCollisionEnter(Collision target) {
-        Singleton<SoundManager>.Instance.PlayOneShot(SFX_TYPE.Kick);
+        SoundManager.Instance.PlayOneShot(SFX_TYPE.Kick);
     }
 
     public void Toggle(bool on) {

@@ -90,7 +90,7 @@ public class Follow : MonoBehaviour {
         // and reads the height that this shot stored.
         while (verticalDistance <= 0) yield return null;
 
-		maxHeight = Singleton<Stats>.Instance.MaxHeight;
+		maxHeight = Stats.Instance.MaxHeight;
 		
 		// Keeps the division below from being by zero before any shot has stored a height.
 		if(maxHeight == 0) maxHeight = 1;
@@ -137,23 +137,23 @@ public class Follow : MonoBehaviour {
     }
 
     private void OnEnable() {
-        Singleton<InputController>.Instance.OnShoot += OnShoot;
-		Singleton<GameManager>.Instance.ResetButtonPressed += Reset;
-		Singleton<GameManager>.Instance.HomeButtonPressed += MoveCameraAway;
-		Singleton<GameManager>.Instance.PlayButtonPressed += MoveCameraToPlayer;
+        InputController.Instance.OnShoot += OnShoot;
+		GameManager.Instance.ResetButtonPressed += Reset;
+		GameManager.Instance.HomeButtonPressed += MoveCameraAway;
+		GameManager.Instance.PlayButtonPressed += MoveCameraToPlayer;
     }
 
     private void OnDisable() {
 		// Singletons may already be destroyed when the scene shuts down, so each one is checked
 		// before unsubscribing.
-		if(Singleton<InputController>.Instance) {
-			Singleton<InputController>.Instance.OnShoot -= OnShoot;
+		if(InputController.Instance) {
+			InputController.Instance.OnShoot -= OnShoot;
 		}
 		
-		if(Singleton<GameManager>.Instance) {
-			Singleton<GameManager>.Instance.ResetButtonPressed -= Reset;
-			Singleton<GameManager>.Instance.HomeButtonPressed -= MoveCameraAway;
-			Singleton<GameManager>.Instance.PlayButtonPressed -= MoveCameraToPlayer;
+		if(GameManager.Instance) {
+			GameManager.Instance.ResetButtonPressed -= Reset;
+			GameManager.Instance.HomeButtonPressed -= MoveCameraAway;
+			GameManager.Instance.PlayButtonPressed -= MoveCameraToPlayer;
 		}
     }
 

@@ -46,17 +46,17 @@ public class GameManager : Singleton<GameManager> {
 
     public void Play() {
         
-        Singleton<SoundManager>.Instance.PlayOneShot(SFX_TYPE.Whistle, 1);
+        SoundManager.Instance.PlayOneShot(SFX_TYPE.Whistle, 1);
         
         StopAllCoroutines();
         StartCoroutine(OnButtonPressed(PlayButtonPressed));
 
         // Shows the tutorial only on the first play, checked before the counter is raised.
-        if(Singleton<Stats>.Instance.TimesPlayed <= 0) {
+        if(Stats.Instance.TimesPlayed <= 0) {
             UI.Tutorial(true);
         }
 
-        Singleton<Stats>.Instance.TimesPlayed++;
+        Stats.Instance.TimesPlayed++;
     }
 
     public void ShowTutorial() {
@@ -70,7 +70,7 @@ public class GameManager : Singleton<GameManager> {
 
     public void Reset() {
 
-        Singleton<Stats>.Instance.TimesPlayed++;
+        Stats.Instance.TimesPlayed++;
         // ResetButtonPressed is handed to the fader, so listeners run when the flash calls it, not
         // straight away.
         Fader.Instance.Flash(0.5f, 2, ResetButtonPressed);
@@ -92,7 +92,7 @@ public class GameManager : Singleton<GameManager> {
 
     public void OnUnlockAllSuccess(Product product) {
         AdManager.Instance.RemoveAds = true;
-        Singleton<Shop>.Instance.OnUnlockAll();
+        Shop.Instance.OnUnlockAll();
         UI.OnPurchaseSuccess();
     }
 

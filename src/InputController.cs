@@ -83,14 +83,14 @@ public class InputController : Singleton<InputController> {
     }
 
     void OnEnable() {
-        Singleton<GameManager>.Instance.PlayButtonPressed += GetRready;
-        Singleton<GameManager>.Instance.ResetButtonPressed += Reset;
+        GameManager.Instance.PlayButtonPressed += GetRready;
+        GameManager.Instance.ResetButtonPressed += Reset;
     }
 
     void OnDisable() {
-		if(Singleton<GameManager>.Instance)
-			Singleton<GameManager>.Instance.PlayButtonPressed -= GetRready;
-		if(Singleton<GameManager>.Instance)
-			Singleton<GameManager>.Instance.ResetButtonPressed -= Reset;
+		if(GameManager.Instance)
+			GameManager.Instance.PlayButtonPressed -= GetRready;
+		if(GameManager.Instance)
+			GameManager.Instance.ResetButtonPressed -= Reset;
     }
 }

@@ -17,7 +17,7 @@ public class Item : MonoBehaviour {
     
 
     public bool UnlockPossible { get {
-            return coinsRequired <= Singleton<Stats>.Instance.Coins && Locked;
+            return coinsRequired <= Stats.Instance.Coins && Locked;
         }
     }
 

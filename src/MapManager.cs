@@ -71,14 +71,14 @@ public class MapManager : Singleton<MapManager> {
     }
 
     void OnEnable() {
-        Singleton<GameManager>.Instance.ResetButtonPressed += RepositionThemAll;
-        Singleton<GameManager>.Instance.HomeButtonPressed += RepositionOnHome;
+        GameManager.Instance.ResetButtonPressed += RepositionThemAll;
+        GameManager.Instance.HomeButtonPressed += RepositionOnHome;
     }
 
     void OnDisable() {
-		if(Singleton<GameManager>.Instance) {			
-			Singleton<GameManager>.Instance.ResetButtonPressed -= RepositionThemAll;
-			Singleton<GameManager>.Instance.HomeButtonPressed -= RepositionOnHome;
+		if(GameManager.Instance) {			
+			GameManager.Instance.ResetButtonPressed -= RepositionThemAll;
+			GameManager.Instance.HomeButtonPressed -= RepositionOnHome;
 		}
     }
 }

@@ -21,11 +21,11 @@ public class Meter : MonoBehaviour {
     }
 
     void OnEnable() {
-        Singleton<InputController>.Instance.OnInputRecieved += MoveNeedle;
+        InputController.Instance.OnInputRecieved += MoveNeedle;
     }
 
     void OnDisable() {
-        if(Singleton<InputController>.Instance)
-            Singleton<InputController>.Instance.OnInputRecieved -= MoveNeedle;
+        if(InputController.Instance)
+            InputController.Instance.OnInputRecieved -= MoveNeedle;
     }
 }

@@ -79,8 +79,8 @@ public class Player : Singleton<Player> {
 			foreach (ParticleSystem particle in perfectHitVisuals) {
 				particle.Play();
 			}
-			Singleton<SoundManager>.Instance.PlayOneShot(SFX_TYPE.Perfect);
-		} else Singleton<SoundManager>.Instance.PlayOneShot(SFX_TYPE.Kick);
+			SoundManager.Instance.PlayOneShot(SFX_TYPE.Perfect);
+		} else SoundManager.Instance.PlayOneShot(SFX_TYPE.Kick);
         // Projectile range R = v²·sin(2θ)/g, solved for v. Example: R 100, θ 45°, g 9.81 gives v ≈
         // 31.3.
         float vel = Mathf.Sqrt(maxDistance * (-Physics.gravity.y / Mathf.Sin(2 * angle)));
@@ -89,7 +89,7 @@ public class Player : Singleton<Player> {
         float i = Mathf.Sin(angle);
         // Peak height v²·sin²θ/(2g); stored so the camera can scale with it.
         maxHeight = (vel * vel * (i * i)) / (2 * -Physics.gravity.y);
-		Singleton<Stats>.Instance.MaxHeight = maxHeight;
+		Stats.Instance.MaxHeight = maxHeight;
         body.isKinematic = false;
         body.constraints = RigidbodyConstraints.None;
         body.velocity = new Vector3(deflection * y, y, z);
@@ -106,7 +106,7 @@ public class Player : Singleton<Player> {
             currentHeight = currentBall.position.y - transform.position.y;
             distanceCovered = Mathf.Abs(Vector3.Distance(currentBall.position, transform.position));
 			velocity = body.velocity;
-			if(OnBallInAir != null) OnBallInAir(distanceCovered, Singleton<Stats>.Instance.DistanceToCover);
+			if(OnBallInAir != null) OnBallInAir(distanceCovered, Stats.Instance.DistanceToCover);
             yield return null;
 		}
 
@@ -115,7 +115,7 @@ public class Player : Singleton<Player> {
         body.isKinematic = true;
         body.velocity = Vector3.zero;
         body.constraints = RigidbodyConstraints.FreezeAll;
-		Singleton<Stats>.Instance.DistanceCovered = distanceCovered;
+		Stats.Instance.DistanceCovered = distanceCovered;
 		foreach (ParticleSystem particle in perfectHitVisuals) {
 			particle.Stop();
 		}
@@ -184,28 +184,28 @@ public class Player : Singleton<Player> {
 	}
 
     void OnEnable() {
-        Singleton<InputController>.Instance.OnShoot += OnShoot;
-        Singleton<InputController>.Instance.OnSwipe += SwipeToDeflect;
-		Singleton<GameManager>.Instance.ResetButtonPressed += Reset;
-		Singleton<GameManager>.Instance.HomeButtonPressed += Initialize;
-		Singleton<UpgradeSystem>.Instance.OnUpgrade += OnDidUpgrade;
-		Singleton<UpgradeSystem>.Instance.OnUpgradeSystemInitialized += InitilizeValues;
+        InputController.Instance.OnShoot += OnShoot;
+        InputController.Instance.OnSwipe += SwipeToDeflect;
+		GameManager.Instance.ResetButtonPressed += Reset;
+		GameManager.Instance.HomeButtonPressed += Initialize;
+		UpgradeSystem.Instance.OnUpgrade += OnDidUpgrade;
+		UpgradeSystem.Instance.OnUpgradeSystemInitialized += InitilizeValues;
     }
 
     void OnDisable() {
-		if(Singleton<InputController>.Instance) {
-			Singleton<InputController>.Instance.OnShoot -= OnShoot;
-			Singleton<InputController>.Instance.OnSwipe -= SwipeToDeflect;
+		if(InputController.Instance) {
+			InputController.Instance.OnShoot -= OnShoot;
+			InputController.Instance.OnSwipe -= SwipeToDeflect;
 		}
 
-		if(Singleton<GameManager>.Instance) {
-			Singleton<GameManager>.Instance.ResetButtonPressed -= Reset;
-			Singleton<GameManager>.Instance.HomeButtonPressed -= Initialize;
+		if(GameManager.Instance) {
+			GameManager.Instance.ResetButtonPressed -= Reset;
+			GameManager.Instance.HomeButtonPressed -= Initialize;
 		}
 
-		if(Singleton<UpgradeSystem>.Instance) {
-			Singleton<UpgradeSystem>.Instance.OnUpgrade -= OnDidUpgrade;
-			Singleton<UpgradeSystem>.Instance.OnUpgradeSystemInitialized -= InitilizeValues;
+		if(UpgradeSystem.Instance) {
+			UpgradeSystem.Instance.OnUpgrade -= OnDidUpgrade;
+			UpgradeSystem.Instance.OnUpgradeSystemInitialized -= InitilizeValues;
 		}
     }
 }

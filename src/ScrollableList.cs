@@ -58,7 +58,7 @@ public class ScrollableList : Singleton<ScrollableList> {
 
     void Scrolled(int direction)
     {
-        Singleton<SoundManager>.Instance.PlayOneShot(SFX_TYPE.Swipe);
+        SoundManager.Instance.PlayOneShot(SFX_TYPE.Swipe);
         // Snaps any unfinished scroll to its target first, so quick repeated swipes move whole
         // slots.
         itemsRoot.position = previousTarget;

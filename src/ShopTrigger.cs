@@ -15,7 +15,7 @@ public class ShopTrigger : MonoBehaviour {
             // to the Shop; exit only deselects.
             Item item = target.GetComponent<Item>();
             item.OnItemSelected();
-            Singleton<Shop>.Instance.ItemScrolled(item);
+            Shop.Instance.ItemScrolled(item);
         }
     }
 
