@@ -28,8 +28,8 @@ public class MapManager : Singleton<MapManager> {
 
         // Makes two plains for each country: the first half from prefab 1, the second half from
         // prefab 0.
-        for (int length = countries.Count * 2, i = 0; i < length; i++) {
-            GameObject g = Instantiate(plainChunks[i < length / 2 ? 1 : 0]);
+        for (int count = countries.Count * 2, i = 0; i < count; i++) {
+            GameObject g = Instantiate(plainChunks[i < count / 2 ? 1 : 0]);
             g.name = g.name + "#" + (i + 1);
             plains.Add(g.GetComponent<Chunk>());
         }

@@ -86,9 +86,9 @@ public class Player : Singleton<Player> {
         float vel = Mathf.Sqrt(maxDistance * (-Physics.gravity.y / Mathf.Sin(2 * angle)));
         float y = vel * Mathf.Sin(angle);
         float z = vel * Mathf.Cos(angle);
-        float i = Mathf.Sin(angle);
+        float sine = Mathf.Sin(angle);
         // Peak height v²·sin²θ/(2g); stored so the camera can scale with it.
-        maxHeight = (vel * vel * (i * i)) / (2 * -Physics.gravity.y);
+        maxHeight = (vel * vel * (sine * sine)) / (2 * -Physics.gravity.y);
 		Stats.Instance.MaxHeight = maxHeight;
         body.isKinematic = false;
         body.constraints = RigidbodyConstraints.None;

@@ -415,9 +415,9 @@ public class UIManager : MonoBehaviour
         {
             audioImages[i].sprite = (musicState) ? offSprites[0] : onSprites[0];
         }
-        for (int i2 = 2; i2 <= 3; i2++)
+        for (int i = 2; i <= 3; i++)
         {
-            audioImages[i2].sprite = (sfxState) ? offSprites[1] : onSprites[1];
+            audioImages[i].sprite = (sfxState) ? offSprites[1] : onSprites[1];
         }
     }
     /// <summary>
