@@ -35,11 +35,8 @@ public class SocialShare : Singleton<SocialShare>
         // Wait to save the screenshot as it may take time to save in persistent data path.
         yield return new WaitForSeconds(1.25f);
 
-        // The url for screen shot.
-        string url = shotPath;
-
         // Convert the image to byte array to create the texture for it.
-        byte[] bytes = File.ReadAllBytes(url);
+        byte[] bytes = File.ReadAllBytes(shotPath);
 
         Texture2D texture = new Texture2D(73, 73);
         texture.LoadImage(bytes);
@@ -68,7 +65,7 @@ public class SocialShare : Singleton<SocialShare>
             yield return new WaitForSeconds(0.35f);
             count++;
 
-            if (count >= 3)
+            if (count >= dots.Length)
                 count = 0;
         }
     }
